@@ -1,0 +1,398 @@
+using System;
+using UnityEngine;
+using UnityScript.Lang;
+using Boo.Lang;
+
+[Serializable]
+public class workerBehavior : MonoBehaviour
+{
+	public Vector3 currentTarget;
+
+	public GameObject currentFoodTarget;
+
+	public int carryingFoodValue;
+
+	public int currentCycle;
+
+	public int maxCycle = 150;
+
+	private float moveSpeed = 0.016f;
+
+	public float moveSpeedNormal = 0.016f;
+
+	public float moveSpeedSlow = 0.01f;
+
+	public int hitpoints = 4;
+
+	public int maxHitpoints = 4;
+
+	public bool idle;
+
+	public bool dead;
+
+	public float randomRangeX = 5f;
+
+	public float randomRangeZ = 5f;
+
+	public float dist;
+
+	public bool carryingStuff;
+
+	public bool resourceTargetSet;
+
+	public bool receivedPayment = true;
+
+	public bool rioting;
+
+	public bool beingChased;
+
+	public spawnPopulation myHomeScript;
+
+	public GameObject carryBox;
+
+	public ParticleEmitter angryCloud;
+
+	private Vector3 castlePos;
+
+	private worldCtrl worldCtrl;
+
+	public virtual void Awake()
+	{
+		worldCtrl = (worldCtrl)GameObject.Find("00_worldCtrl").GetComponent("worldCtrl");
+		castlePos = GameObject.Find("populationSpawnPosition").transform.position;
+		moveSpeedNormal *= UnityEngine.Random.Range(0.98f, 1.02f);
+		moveSpeedSlow *= UnityEngine.Random.Range(0.98f, 1.02f);
+		maxCycle = UnityEngine.Random.Range(maxCycle, checked(maxCycle * 2));
+		FindRandomPosition();
+	}
+
+	public virtual void FixedUpdate()
+	{
+		if (dead)
+		{
+			float y = transform.position.y - 8E-05f;
+			Vector3 position = transform.position;
+			position.y = y;
+			transform.position = position;
+			return;
+		}
+		gameStates gameState = worldCtrl.gameState;
+		if (gameState == gameStates.endOfDay)
+		{
+			if (worldCtrl.res_food > 0)
+			{
+				worldCtrl.res_food = checked(worldCtrl.res_food - 1);
+				if (hitpoints < maxHitpoints)
+				{
+					hitpoints = checked(hitpoints + 1);
+					DecreaseColor();
+				}
+			}
+			else
+			{
+				hitpoints = checked(hitpoints - 1);
+				IncreaseColor();
+				if (hitpoints == 0)
+				{
+					Die();
+				}
+			}
+			if (worldCtrl.workerState != workerStates.rest)
+			{
+				if (worldCtrl.res_gold > 0)
+				{
+					worldCtrl.res_gold = checked(worldCtrl.res_gold - 1);
+					receivedPayment = true;
+				}
+				else
+				{
+					receivedPayment = false;
+					RandomWalk();
+				}
+			}
+			if (worldCtrl.totalHappiness < worldCtrl.minHappinessForRiot)
+			{
+				rioting = true;
+			}
+		}
+		gameStates gameState2 = worldCtrl.gameState;
+		if (gameState2 == gameStates.day)
+		{
+			if (carryingStuff && !carryBox.active)
+			{
+				carryBox.active = true;
+			}
+			else if (!carryingStuff && carryBox.active)
+			{
+				carryBox.active = false;
+			}
+			if (rioting)
+			{
+				if (!angryCloud.emit)
+				{
+					angryCloud.emit = true;
+				}
+				RandomWalk();
+			}
+			else
+			{
+				if (angryCloud.emit == true)
+				{
+					angryCloud.emit = false;
+				}
+				workerStates workerState = worldCtrl.workerState;
+				if (workerState == workerStates.rest)
+				{
+					RandomWalk();
+				}
+				else if (workerState == workerStates.gatherWood)
+				{
+					if (!receivedPayment)
+					{
+						return;
+					}
+					if (!carryingStuff && !resourceTargetSet)
+					{
+						FindNewResourceTarget(1);
+					}
+					else
+					{
+						dist = Vector3.Distance(transform.position, currentTarget);
+						if (dist < 0.2f && !carryingStuff)
+						{
+							carryingStuff = true;
+							carryBox.renderer.material.color = Color.green;
+							moveSpeed = moveSpeedSlow;
+							currentTarget = castlePos;
+							transform.LookAt(currentTarget);
+						}
+						else if (dist < 0.2f)
+						{
+							worldCtrl.res_wood = checked(worldCtrl.res_wood + 1);
+							moveSpeed = moveSpeedNormal;
+							resourceTargetSet = false;
+							carryingStuff = false;
+						}
+						transform.Translate(Vector3.forward * moveSpeed);
+					}
+				}
+				else if (workerState == workerStates.gatherStone)
+				{
+					if (!receivedPayment)
+					{
+						return;
+					}
+					if (!carryingStuff && !resourceTargetSet)
+					{
+						FindNewResourceTarget(2);
+					}
+					else
+					{
+						dist = Vector3.Distance(transform.position, currentTarget);
+						if (dist < 0.2f && !carryingStuff)
+						{
+							carryingStuff = true;
+							carryBox.renderer.material.color = Color.white;
+							moveSpeed = moveSpeedSlow;
+							currentTarget = castlePos;
+							transform.LookAt(currentTarget);
+						}
+						else if (dist < 0.2f)
+						{
+							worldCtrl.res_stone = checked(worldCtrl.res_stone + 1);
+							moveSpeed = moveSpeedNormal;
+							resourceTargetSet = false;
+							carryingStuff = false;
+						}
+						transform.Translate(Vector3.forward * moveSpeed);
+					}
+				}
+				else if (workerState == workerStates.gatherFood)
+				{
+					if (!receivedPayment)
+					{
+						return;
+					}
+					if (!carryingStuff && !resourceTargetSet)
+					{
+						FindNewResourceTarget(3);
+					}
+					else
+					{
+						dist = Vector3.Distance(transform.position, currentTarget);
+						if (dist < 0.2f && !carryingStuff)
+						{
+							if (currentFoodTarget != null)
+							{
+								carryingFoodValue = ((farmRegrow)currentFoodTarget.GetComponent(typeof(farmRegrow))).Harvest(5);
+							}
+							if (carryingFoodValue > 0)
+							{
+								carryingStuff = true;
+								carryBox.renderer.material.color = Color.yellow;
+								moveSpeed = moveSpeedNormal;
+								currentTarget = castlePos;
+								transform.LookAt(currentTarget);
+							}
+							else
+							{
+								FindNewResourceTarget(3);
+							}
+						}
+						else if (dist < 0.2f)
+						{
+							worldCtrl.res_food = checked(worldCtrl.res_food + carryingFoodValue);
+							carryingFoodValue = 0;
+							moveSpeed = moveSpeedNormal;
+							resourceTargetSet = false;
+							carryingStuff = false;
+						}
+						transform.Translate(Vector3.forward * moveSpeed);
+					}
+				}
+			}
+		}
+	}
+
+	public virtual void RandomWalk()
+	{
+		dist = Vector3.Distance(transform.position, currentTarget);
+		if (dist < 0.1f)
+		{
+			FindRandomPosition();
+			currentCycle = 0;
+		}
+		if (!idle)
+		{
+			transform.Translate(Vector3.forward * moveSpeed);
+		}
+		currentCycle = checked(currentCycle + 1);
+		if (currentCycle >= maxCycle)
+		{
+			FindRandomPosition();
+			currentCycle = 0;
+		}
+	}
+
+	public virtual void FindNewResourceTarget(int id)
+	{
+		GameObject[] array = null;
+		if (id == 1)
+		{
+			array = GameObject.FindGameObjectsWithTag("forest");
+		}
+		else if (id == 2)
+		{
+			array = GameObject.FindGameObjectsWithTag("stone");
+		}
+		else if (id == 3)
+		{
+			array = GameObject.FindGameObjectsWithTag("food");
+			currentFoodTarget = FindClosestFood(array);
+		}
+		if (array.Length == 0)
+		{
+			MonoBehaviour.print(Boo.Lang.Runtime.RuntimeServices.op_Addition("RESOURCE LIST IS EMPTY!!!! Res id:", (object)id));
+			worldCtrl.updateStatusMessage("We couldn't find any resources my lord!");
+			worldCtrl.workerState = workerStates.rest;
+			return;
+		}
+		if (id == 3 && !Boo.Lang.Runtime.RuntimeServices.EqualityOperator(currentTarget, null) && currentFoodTarget != null)
+		{
+			currentTarget = new Vector3(currentFoodTarget.transform.position.x, transform.position.y, currentFoodTarget.transform.position.z);
+		}
+		else
+		{
+			int num = UnityEngine.Random.Range(0, array.Length);
+			currentTarget = new Vector3(array[num].transform.position.x, transform.position.y, array[num].transform.position.z);
+		}
+		transform.LookAt(currentTarget);
+		resourceTargetSet = true;
+	}
+
+	public virtual GameObject FindClosestFood(GameObject[] gos)
+	{
+		GameObject result = null;
+		float num = float.PositiveInfinity;
+		Vector3 position = transform.position;
+		GameObject[] array = gos;
+		int i = 0;
+		for (int length = array.Length; i < length; i = checked(i + 1))
+		{
+			Vector3 vector = array[i].transform.position - position;
+			float sqrMagnitude = vector.sqrMagnitude;
+			int wheatAvailable = ((farmRegrow)array[i].GetComponent(typeof(farmRegrow))).wheatAvailable;
+			if (sqrMagnitude < num && wheatAvailable > 10)
+			{
+				result = array[i];
+				num = sqrMagnitude;
+			}
+			else if (sqrMagnitude < num && wheatAvailable > 1)
+			{
+				result = array[i];
+				num = sqrMagnitude;
+			}
+		}
+		return result;
+	}
+
+	public virtual void IncreaseColor()
+	{
+		int i = 0;
+		for (int length = renderer.materials.Length; i < length; i = checked(i + 1))
+		{
+			renderer.materials[i].color = renderer.materials[i].color * (float)2;
+		}
+	}
+
+	public virtual void DecreaseColor()
+	{
+		int i = 0;
+		for (int length = renderer.materials.Length; i < length; i = checked(i + 1))
+		{
+			renderer.materials[i].color = renderer.materials[i].color / (float)2;
+		}
+	}
+
+	public virtual void Die()
+	{
+		int i = 0;
+		for (int length = renderer.materials.Length; i < length; i = checked(i + 1))
+		{
+			renderer.materials[i].color = renderer.materials[i].color / (float)20;
+		}
+		int value = -90;
+		Vector3 eulerAngles = transform.eulerAngles;
+		eulerAngles.x = value;
+		transform.eulerAngles = eulerAngles;
+		float y = transform.position.y + 0.025f;
+		Vector3 position = transform.position;
+		position.y = y;
+		transform.position = position;
+		worldCtrl.totalWorkers = checked(worldCtrl.totalWorkers - 1);
+		myHomeScript.populationSpawned = checked(myHomeScript.populationSpawned - 1);
+		dead = true;
+		UnityEngine.Object.Destroy(gameObject, (float)12);
+	}
+
+	public virtual void FindRandomPosition()
+	{
+		float x = UnityEngine.Random.Range(0f - randomRangeX, randomRangeX);
+		float z = UnityEngine.Random.Range(0f - randomRangeZ, randomRangeZ);
+		currentTarget = new Vector3(x, transform.position.y, z);
+		transform.LookAt(currentTarget);
+		int num = UnityEngine.Random.Range(1, 4);
+		if (num == 3)
+		{
+			idle = true;
+		}
+		else
+		{
+			idle = false;
+		}
+	}
+
+	public virtual void Main()
+	{
+	}
+}
