@@ -168,6 +168,6 @@ namespace UnityEngine {
 		// The maximum is excluded, as in Unity.
 		public static int Range(int min, int max) { return generator.Next(min, max); }
 		// The maximum is included, as in Unity.
-		public static float Range(float min, float max) { return min + (float)generator.NextDouble() * (max - min); }
+		public static float Range(float min, float max) { return min + (max - min) * generator.Next(int.MaxValue) / (int.MaxValue - 1f); }
 	}
 }
