@@ -76,7 +76,6 @@ namespace UnityEngine {
 		internal override void copied(Dictionary<Object, Object> copies) {
 			base.copied(copies);
 			coroutines = new List<coroutine>();
-			started = false;
 		}
 	}
 
