@@ -115,7 +115,7 @@ public class worldCtrl : MonoBehaviour {
 			case gameStates.endOfDay:
 				CalculateHappiness();
 				
-				if(res_food == 0 && totalWorkers == 0 && totalSoldiers == 0 && totalPopulation > 0)
+				if(res_food == 0 && totalWorkers == 0 && totalSoldiers == 0 && totalPopulation == 0)
 				{
 					// all people are dead - GAME OVER
 					guiBG_lost.active = true;

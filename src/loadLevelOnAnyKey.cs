@@ -1,5 +1,5 @@
 /*
- * Loads the named scene while any key is held and quits when Escape is released.
+ * Loads the named scene while any key but Escape is held and quits when Escape is released.
  */
 using UnityEngine;
 
@@ -8,7 +8,7 @@ public class loadLevelOnAnyKey : MonoBehaviour {
 	public string loadLevelName = "YouAreTheKing_mainLevel_1";
 	
     public virtual void Update () {
-        if (Input.anyKey) Application.LoadLevel(loadLevelName);
+        if (Input.anyKey && !Input.GetKey(KeyCode.Escape)) Application.LoadLevel(loadLevelName);
         if (Input.GetKeyUp(KeyCode.Escape)) Application.Quit();
     }
 }

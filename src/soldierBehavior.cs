@@ -4,7 +4,7 @@
  * citizen but producing no gold, then claims two gold as pay. While worldCtrl happiness is below
  * the riot threshold it sets chasing and claims the closest unclaimed rioter. It flags that rioter
  * through workerBehavior.beingChased so soldiers spread over different rioters. Death lowers the
- * population, soldier and home counts.
+ * population, soldier and home counts and releases the claimed rioter.
  */
 using UnityEngine;
 
@@ -71,7 +71,10 @@ public class soldierBehavior : MonoBehaviour {
 					//If 1 food is missing
 					hitpoints -= 1;
 					IncreaseColor();
-					if(hitpoints == 0) Die();
+					if(hitpoints == 0) {
+						Die();
+						return;
+					}
 				}
 				//Claim payment, if more than 2 gold
 				if(worldCtrl.res_gold > 2) {
@@ -183,6 +186,7 @@ public class soldierBehavior : MonoBehaviour {
 		worldCtrl.totalPopulation -= 1;
 		// Soldiers count in both the population and soldier totals, so both drop.
 		worldCtrl.totalSoldiers -= 1;
+		if(currentChaseTarget) currentChaseTarget.GetComponent<workerBehavior>().beingChased = false;
 		myHomeScript.populationSpawned -= 1;
 		dead = true;
 		Destroy(gameObject, 12);

@@ -95,6 +95,7 @@ public class workerBehavior : MonoBehaviour
 				if (hitpoints == 0)
 				{
 					Die();
+					return;
 				}
 			}
 			if (worldCtrl.workerState != workerStates.rest)
@@ -369,6 +370,7 @@ public class workerBehavior : MonoBehaviour
 		Vector3 position = transform.position;
 		position.y = y;
 		transform.position = position;
+		worldCtrl.totalPopulation = checked(worldCtrl.totalPopulation - 1);
 		worldCtrl.totalWorkers = checked(worldCtrl.totalWorkers - 1);
 		myHomeScript.populationSpawned = checked(myHomeScript.populationSpawned - 1);
 		dead = true;

@@ -135,6 +135,15 @@ public class jobTests {
 		Assert.True(worker.angryCloud.emit);
 		Assert.True(play.until(() => !worker.rioting, 20000));
 		Assert.NotNull(GameObject.Find("riotCompleteEffect"));
+		soldierBehavior soldier = GameObject.Find("soldier").GetComponent<soldierBehavior>();
+		w.res_gold = 0;
+		play.days(2);
+		Assert.True(worker.beingChased);
+		soldier.hitpoints = 1;
+		w.res_food = 0;
+		play.days(1);
+		Assert.True(soldier.dead);
+		Assert.False(worker.beingChased);
 	}
 
 	[Fact]
@@ -148,11 +157,15 @@ public class jobTests {
 	}
 
 	[Fact]
-	public void job10_starvingPeopleLoseTheGameAndAKeyStartsAgain() {
+	public void job10_whenEveryoneHasStarvedTheGameIsLostAndAKeyStartsAgain() {
 		worldCtrl w = play.begin();
 		play.build("Build a house");
-		play.days(1);
+		play.days(2);
+		play.button("Train worker");
 		w.res_food = 0;
+		play.days(4);
+		Assert.Equal((0, 1), (w.totalWorkers, w.totalPopulation));
+		Assert.False(w.guiBG_lost.active);
 		play.days(1);
 		Assert.True(w.guiBG_lost.active);
 		Assert.StartsWith("My lord! Everyone is dead!", play.status);

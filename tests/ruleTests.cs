@@ -47,15 +47,16 @@ public class ruleTests {
 	public void houseSpawnsUpToFourWhileFoodAndRoomLast() {
 		worldCtrl w = play.begin();
 		play.build("Build a house");
-		w.res_food = 0;
-		play.days(1);
-		Assert.Equal(0, w.totalPopulation);
-		w.res_food = 300;
 		w.maxPopulation = 0;
 		play.days(1);
 		Assert.Equal(0, w.totalPopulation);
 		w.maxPopulation = 8;
-		play.days(5);
+		play.days(1);
+		w.res_food = 0;
+		play.days(1);
+		Assert.Equal(1, w.totalPopulation);
+		w.res_food = 300;
+		play.days(4);
 		Assert.Equal(4, GameObject.FindGameObjectsWithTag("citizen").Length);
 	}
 

@@ -120,6 +120,10 @@ namespace UnityEngine {
 		public static Vector3 mousePosition { get; internal set; }
 		public static bool anyKey { get { return held != null; } }
 
+		public static bool GetKey(KeyCode key) {
+			return held == key;
+		}
+
 		public static bool GetKeyUp(KeyCode key) {
 			return released == key;
 		}
