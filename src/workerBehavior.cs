@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using UnityScript.Lang;
-using Boo.Lang;
 
 [Serializable]
 public class workerBehavior : MonoBehaviour
@@ -293,12 +291,12 @@ public class workerBehavior : MonoBehaviour
 		}
 		if (array.Length == 0)
 		{
-			MonoBehaviour.print(Boo.Lang.Runtime.RuntimeServices.op_Addition("RESOURCE LIST IS EMPTY!!!! Res id:", (object)id));
+			MonoBehaviour.print("RESOURCE LIST IS EMPTY!!!! Res id:" + id);
 			worldCtrl.updateStatusMessage("We couldn't find any resources my lord!");
 			worldCtrl.workerState = workerStates.rest;
 			return;
 		}
-		if (id == 3 && !Boo.Lang.Runtime.RuntimeServices.EqualityOperator(currentTarget, null) && currentFoodTarget != null)
+		if (id == 3 && currentFoodTarget != null)
 		{
 			currentTarget = new Vector3(currentFoodTarget.transform.position.x, transform.position.y, currentFoodTarget.transform.position.z);
 		}
