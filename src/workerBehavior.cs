@@ -60,7 +60,7 @@ public class workerBehavior : MonoBehaviour
 		castlePos = GameObject.Find("populationSpawnPosition").transform.position;
 		moveSpeedNormal *= UnityEngine.Random.Range(0.98f, 1.02f);
 		moveSpeedSlow *= UnityEngine.Random.Range(0.98f, 1.02f);
-		maxCycle = UnityEngine.Random.Range(maxCycle, checked(maxCycle * 2));
+		maxCycle = UnityEngine.Random.Range(maxCycle, maxCycle * 2);
 		FindRandomPosition();
 	}
 
@@ -68,9 +68,8 @@ public class workerBehavior : MonoBehaviour
 	{
 		if (dead)
 		{
-			float y = transform.position.y - 8E-05f;
 			Vector3 position = transform.position;
-			position.y = y;
+			position.y -= 8E-05f;
 			transform.position = position;
 			return;
 		}
@@ -79,16 +78,16 @@ public class workerBehavior : MonoBehaviour
 		{
 			if (worldCtrl.res_food > 0)
 			{
-				worldCtrl.res_food = checked(worldCtrl.res_food - 1);
+				worldCtrl.res_food -= 1;
 				if (hitpoints < maxHitpoints)
 				{
-					hitpoints = checked(hitpoints + 1);
+					hitpoints += 1;
 					DecreaseColor();
 				}
 			}
 			else
 			{
-				hitpoints = checked(hitpoints - 1);
+				hitpoints -= 1;
 				IncreaseColor();
 				if (hitpoints == 0)
 				{
@@ -100,7 +99,7 @@ public class workerBehavior : MonoBehaviour
 			{
 				if (worldCtrl.res_gold > 0)
 				{
-					worldCtrl.res_gold = checked(worldCtrl.res_gold - 1);
+					worldCtrl.res_gold -= 1;
 					receivedPayment = true;
 				}
 				else
@@ -114,8 +113,7 @@ public class workerBehavior : MonoBehaviour
 				rioting = true;
 			}
 		}
-		gameStates gameState2 = worldCtrl.gameState;
-		if (gameState2 == gameStates.day)
+		if (gameState == gameStates.day)
 		{
 			if (carryingStuff && !carryBox.active)
 			{
@@ -167,7 +165,7 @@ public class workerBehavior : MonoBehaviour
 						}
 						else if (dist < 0.2f)
 						{
-							worldCtrl.res_wood = checked(worldCtrl.res_wood + 1);
+							worldCtrl.res_wood += 1;
 							moveSpeed = moveSpeedNormal;
 							resourceTargetSet = false;
 							carryingStuff = false;
@@ -198,7 +196,7 @@ public class workerBehavior : MonoBehaviour
 						}
 						else if (dist < 0.2f)
 						{
-							worldCtrl.res_stone = checked(worldCtrl.res_stone + 1);
+							worldCtrl.res_stone += 1;
 							moveSpeed = moveSpeedNormal;
 							resourceTargetSet = false;
 							carryingStuff = false;
@@ -240,7 +238,7 @@ public class workerBehavior : MonoBehaviour
 						}
 						else if (dist < 0.2f)
 						{
-							worldCtrl.res_food = checked(worldCtrl.res_food + carryingFoodValue);
+							worldCtrl.res_food += carryingFoodValue;
 							carryingFoodValue = 0;
 							moveSpeed = moveSpeedNormal;
 							resourceTargetSet = false;
@@ -265,7 +263,7 @@ public class workerBehavior : MonoBehaviour
 		{
 			transform.Translate(Vector3.forward * moveSpeed);
 		}
-		currentCycle = checked(currentCycle + 1);
+		currentCycle += 1;
 		if (currentCycle >= maxCycle)
 		{
 			FindRandomPosition();
@@ -291,7 +289,7 @@ public class workerBehavior : MonoBehaviour
 		}
 		if (array.Length == 0)
 		{
-			MonoBehaviour.print("RESOURCE LIST IS EMPTY!!!! Res id:" + id);
+			print("RESOURCE LIST IS EMPTY!!!! Res id:" + id);
 			worldCtrl.updateStatusMessage("We couldn't find any resources my lord!");
 			worldCtrl.workerState = workerStates.rest;
 			return;
@@ -314,21 +312,19 @@ public class workerBehavior : MonoBehaviour
 		GameObject result = null;
 		float num = float.PositiveInfinity;
 		Vector3 position = transform.position;
-		GameObject[] array = gos;
-		int i = 0;
-		for (int length = array.Length; i < length; i = checked(i + 1))
+		for (int i = 0; i < gos.Length; i++)
 		{
-			Vector3 vector = array[i].transform.position - position;
+			Vector3 vector = gos[i].transform.position - position;
 			float sqrMagnitude = vector.sqrMagnitude;
-			int wheatAvailable = ((farmRegrow)array[i].GetComponent(typeof(farmRegrow))).wheatAvailable;
+			int wheatAvailable = ((farmRegrow)gos[i].GetComponent(typeof(farmRegrow))).wheatAvailable;
 			if (sqrMagnitude < num && wheatAvailable > 10)
 			{
-				result = array[i];
+				result = gos[i];
 				num = sqrMagnitude;
 			}
 			else if (sqrMagnitude < num && wheatAvailable > 1)
 			{
-				result = array[i];
+				result = gos[i];
 				num = sqrMagnitude;
 			}
 		}
@@ -337,48 +333,43 @@ public class workerBehavior : MonoBehaviour
 
 	public virtual void IncreaseColor()
 	{
-		int i = 0;
-		for (int length = renderer.materials.Length; i < length; i = checked(i + 1))
+		for (int i = 0; i < renderer.materials.Length; i++)
 		{
-			renderer.materials[i].color = renderer.materials[i].color * (float)2;
+			renderer.materials[i].color = renderer.materials[i].color * 2;
 		}
 	}
 
 	public virtual void DecreaseColor()
 	{
-		int i = 0;
-		for (int length = renderer.materials.Length; i < length; i = checked(i + 1))
+		for (int i = 0; i < renderer.materials.Length; i++)
 		{
-			renderer.materials[i].color = renderer.materials[i].color / (float)2;
+			renderer.materials[i].color = renderer.materials[i].color / 2;
 		}
 	}
 
 	public virtual void Die()
 	{
-		int i = 0;
-		for (int length = renderer.materials.Length; i < length; i = checked(i + 1))
+		for (int i = 0; i < renderer.materials.Length; i++)
 		{
-			renderer.materials[i].color = renderer.materials[i].color / (float)20;
+			renderer.materials[i].color = renderer.materials[i].color / 20;
 		}
-		int value = -90;
 		Vector3 eulerAngles = transform.eulerAngles;
-		eulerAngles.x = value;
+		eulerAngles.x = -90;
 		transform.eulerAngles = eulerAngles;
-		float y = transform.position.y + 0.025f;
 		Vector3 position = transform.position;
-		position.y = y;
+		position.y += 0.025f;
 		transform.position = position;
-		worldCtrl.totalPopulation = checked(worldCtrl.totalPopulation - 1);
-		worldCtrl.totalWorkers = checked(worldCtrl.totalWorkers - 1);
-		myHomeScript.populationSpawned = checked(myHomeScript.populationSpawned - 1);
+		worldCtrl.totalPopulation -= 1;
+		worldCtrl.totalWorkers -= 1;
+		myHomeScript.populationSpawned -= 1;
 		dead = true;
-		UnityEngine.Object.Destroy(gameObject, (float)12);
+		Destroy(gameObject, 12);
 	}
 
 	public virtual void FindRandomPosition()
 	{
-		float x = UnityEngine.Random.Range(0f - randomRangeX, randomRangeX);
-		float z = UnityEngine.Random.Range(0f - randomRangeZ, randomRangeZ);
+		float x = UnityEngine.Random.Range(-randomRangeX, randomRangeX);
+		float z = UnityEngine.Random.Range(-randomRangeZ, randomRangeZ);
 		currentTarget = new Vector3(x, transform.position.y, z);
 		transform.LookAt(currentTarget);
 		int num = UnityEngine.Random.Range(1, 4);
@@ -390,9 +381,5 @@ public class workerBehavior : MonoBehaviour
 		{
 			idle = false;
 		}
-	}
-
-	public virtual void Main()
-	{
 	}
 }
