@@ -273,21 +273,21 @@ public class workerBehavior : MonoBehaviour
 
 	public virtual void FindNewResourceTarget(int id)
 	{
-		GameObject[] array = null;
+		GameObject[] resources = null;
 		if (id == 1)
 		{
-			array = GameObject.FindGameObjectsWithTag("forest");
+			resources = GameObject.FindGameObjectsWithTag("forest");
 		}
 		else if (id == 2)
 		{
-			array = GameObject.FindGameObjectsWithTag("stone");
+			resources = GameObject.FindGameObjectsWithTag("stone");
 		}
 		else if (id == 3)
 		{
-			array = GameObject.FindGameObjectsWithTag("food");
-			currentFoodTarget = FindClosestFood(array);
+			resources = GameObject.FindGameObjectsWithTag("food");
+			currentFoodTarget = FindClosestFood(resources);
 		}
-		if (array.Length == 0)
+		if (resources.Length == 0)
 		{
 			print("RESOURCE LIST IS EMPTY!!!! Res id:" + id);
 			worldCtrl.updateStatusMessage("We couldn't find any resources my lord!");
@@ -300,8 +300,8 @@ public class workerBehavior : MonoBehaviour
 		}
 		else
 		{
-			int num = UnityEngine.Random.Range(0, array.Length);
-			currentTarget = new Vector3(array[num].transform.position.x, transform.position.y, array[num].transform.position.z);
+			int randomResource = UnityEngine.Random.Range(0, resources.Length);
+			currentTarget = new Vector3(resources[randomResource].transform.position.x, transform.position.y, resources[randomResource].transform.position.z);
 		}
 		transform.LookAt(currentTarget);
 		resourceTargetSet = true;
@@ -309,26 +309,26 @@ public class workerBehavior : MonoBehaviour
 
 	public virtual GameObject FindClosestFood(GameObject[] gos)
 	{
-		GameObject result = null;
-		float num = float.PositiveInfinity;
+		GameObject closestFood = null;
+		float closestDistance = float.PositiveInfinity;
 		Vector3 position = transform.position;
 		for (int i = 0; i < gos.Length; i++)
 		{
-			Vector3 vector = gos[i].transform.position - position;
-			float sqrMagnitude = vector.sqrMagnitude;
+			Vector3 diff = gos[i].transform.position - position;
+			float sqrMagnitude = diff.sqrMagnitude;
 			int wheatAvailable = ((farmRegrow)gos[i].GetComponent(typeof(farmRegrow))).wheatAvailable;
-			if (sqrMagnitude < num && wheatAvailable > 10)
+			if (sqrMagnitude < closestDistance && wheatAvailable > 10)
 			{
-				result = gos[i];
-				num = sqrMagnitude;
+				closestFood = gos[i];
+				closestDistance = sqrMagnitude;
 			}
-			else if (sqrMagnitude < num && wheatAvailable > 1)
+			else if (sqrMagnitude < closestDistance && wheatAvailable > 1)
 			{
-				result = gos[i];
-				num = sqrMagnitude;
+				closestFood = gos[i];
+				closestDistance = sqrMagnitude;
 			}
 		}
-		return result;
+		return closestFood;
 	}
 
 	public virtual void IncreaseColor()
@@ -368,12 +368,12 @@ public class workerBehavior : MonoBehaviour
 
 	public virtual void FindRandomPosition()
 	{
-		float x = UnityEngine.Random.Range(-randomRangeX, randomRangeX);
-		float z = UnityEngine.Random.Range(-randomRangeZ, randomRangeZ);
-		currentTarget = new Vector3(x, transform.position.y, z);
+		float randomX = UnityEngine.Random.Range(-randomRangeX, randomRangeX);
+		float randomZ = UnityEngine.Random.Range(-randomRangeZ, randomRangeZ);
+		currentTarget = new Vector3(randomX, transform.position.y, randomZ);
 		transform.LookAt(currentTarget);
-		int num = UnityEngine.Random.Range(1, 4);
-		if (num == 3)
+		int idleRandom = UnityEngine.Random.Range(1, 4);
+		if (idleRandom == 3)
 		{
 			idle = true;
 		}
