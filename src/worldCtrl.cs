@@ -121,9 +121,8 @@ public class worldCtrl : MonoBehaviour {
 					guiBG_lost.active = true;
 					guiStatusTextObj.text = "My lord! Everyone is dead! We've failed in our quest to save the kingdom! \n \n press any key to try again.";
 					guiStatusTextObj.material.color = Color.white;
-					var alpha = 1f;
 					var tempColor = guiStatusTextObj.material.color;
-					tempColor.a = alpha;
+					tempColor.a = 1f;
 					guiStatusTextObj.material.color = tempColor;
 					gameState = gameStates.gameOver;
 					
@@ -135,9 +134,8 @@ public class worldCtrl : MonoBehaviour {
 					guiStatusTextObj.text = VictoryMessage;
 
 					guiStatusTextObj.material.color = Color.white; 
-					var alpha2 = 1f;
 					var tempColor2 = guiStatusTextObj.material.color;
-					tempColor2.a= alpha2;
+					tempColor2.a= 1f;
 					guiStatusTextObj.material.color = tempColor2;
 
 					guiBG_won.active = true;
@@ -225,12 +223,12 @@ public class worldCtrl : MonoBehaviour {
 
 			var randomCitizen = Random.Range(0, allNormalCitizen.Length);
 			
-			spawnPopulation homeTransformScript;
-			homeTransformScript = ((citizenBehavior)allNormalCitizen[randomCitizen].GetComponent(typeof(citizenBehavior))).myHomeScript;
+			spawnPopulation homeScript;
+			homeScript = ((citizenBehavior)allNormalCitizen[randomCitizen].GetComponent(typeof(citizenBehavior))).myHomeScript;
 
 			GameObject newWorker;
 			newWorker = (GameObject)Instantiate(workerPrefab, allNormalCitizen[randomCitizen].transform.position, allNormalCitizen[randomCitizen].transform.rotation);
-			((workerBehavior)newWorker.GetComponent("workerBehavior")).myHomeScript = homeTransformScript;
+			((workerBehavior)newWorker.GetComponent("workerBehavior")).myHomeScript = homeScript;
 
 			Destroy(allNormalCitizen[randomCitizen]);
 			totalWorkers ++;
@@ -252,12 +250,12 @@ public class worldCtrl : MonoBehaviour {
 	
 			var randomCitizen = Random.Range(0, allNormalCitizen.Length);
 
-			spawnPopulation homeTransformScript;
-			homeTransformScript = ((citizenBehavior)allNormalCitizen[randomCitizen].GetComponent(typeof(citizenBehavior))).myHomeScript;
+			spawnPopulation homeScript;
+			homeScript = ((citizenBehavior)allNormalCitizen[randomCitizen].GetComponent(typeof(citizenBehavior))).myHomeScript;
 	
 			GameObject newSoldier;
 			newSoldier = (GameObject)Instantiate(soldierPrefab, allNormalCitizen[randomCitizen].transform.position, allNormalCitizen[randomCitizen].transform.rotation);
-			((soldierBehavior)newSoldier.GetComponent("soldierBehavior")).myHomeScript = homeTransformScript;
+			((soldierBehavior)newSoldier.GetComponent("soldierBehavior")).myHomeScript = homeScript;
 
 			Destroy(allNormalCitizen[randomCitizen]);
 			totalSoldiers ++;	
@@ -350,9 +348,9 @@ public class worldCtrl : MonoBehaviour {
 			 		return;
 			 	}
 		 		
-		 		var HouseRotation = Quaternion.FromToRotation (Vector3.up, hit.normal);
+		 		var FarmRotation = Quaternion.FromToRotation (Vector3.up, hit.normal);
 		 	
-		 		Instantiate(farmPrefab, new Vector3(hit.point.x, hit.point.y - 0.01f, hit.point.z), HouseRotation );
+		 		Instantiate(farmPrefab, new Vector3(hit.point.x, hit.point.y - 0.01f, hit.point.z), FarmRotation );
 		 		
 		 		placementHelper.active = false;
 		 		
@@ -527,17 +525,15 @@ public class worldCtrl : MonoBehaviour {
 	{
 		
 		guiStatusTextObj.material.color = Color.white;
-		var alpha = 1f;
 		var tempColor = guiStatusTextObj.material.color;
-		tempColor.a= alpha;
+		tempColor.a= 1f;
 		guiStatusTextObj.material.color = tempColor;
 		
 		yield return new WaitForSeconds(2f);
 		
 		// fade out
-		var alpha2 = 1f;
 		var tempColor2 = guiStatusTextObj.material.color;
-		tempColor2.a= alpha2;
+		tempColor2.a= 1f;
 		guiStatusTextObj.material.color = tempColor2;
 		
 		while(guiStatusTextObj.material.color.a > 0) {
