@@ -16,16 +16,16 @@ public class grainVisualiser : MonoBehaviour {
 	/// Runs after Awake has found worldCtrl.
 	/// </summary>
 	public virtual void Start () {
-		UpdateFields();
+		UpdateScale();
 	}
 	
 	public virtual void FixedUpdate () {
 		gameStates gameState;
 		gameState = worldCtrl.gameState;
-		if(gameState == gameStates.endOfDay) UpdateFields();
+		if(gameState == gameStates.endOfDay) UpdateScale();
 	}
 	
-	public virtual void UpdateFields () {
+	public virtual void UpdateScale () {
 		float scaleFactor = worldCtrl.res_food / 2500f;
 		Vector3 scale = transform.localScale;
 		scale.x = scaleFactor;

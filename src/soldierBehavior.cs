@@ -130,7 +130,7 @@ public class soldierBehavior : MonoBehaviour {
 		// Every object tagged worker must carry workerBehavior, since its flags are read without a
 		// null check.
 		objects = GameObject.FindGameObjectsWithTag("worker");
-		GameObject potentialTargets = null;
+		GameObject closestRioter = null;
 		float minimalDistance = Mathf.Infinity; 
     	Vector3 position = transform.position; 
     	foreach (GameObject go in objects) {
@@ -138,12 +138,12 @@ public class soldierBehavior : MonoBehaviour {
       		// Squared distance orders targets the same as true distance without a square root.
       		float curDistance = diff.sqrMagnitude; 
       		if ((curDistance < minimalDistance) && go.GetComponent<workerBehavior>().rioting && !go.GetComponent<workerBehavior>().beingChased) { 
-         		potentialTargets = go; 
+         		closestRioter = go; 
          		minimalDistance = curDistance; 
       		} 
     	} 
 		// Null when no rioter is free.
-		return potentialTargets;
+		return closestRioter;
 	}
 	
 	/// <summary>
