@@ -8,7 +8,7 @@ using Xunit;
 public class jobTests {
 
 	[Fact]
-	public void job01_titleAnyKeyLoadsTheMainLevelAndEscapeQuits() {
+	public void titleAnyKeyLoadsTheMainLevelAndEscapeQuits() {
 		worldCtrl w = play.begin();
 		Assert.Equal((50, 40, 300, 200), (w.res_wood, w.res_stone, w.res_food, w.res_gold));
 		frameLoop.load(levels.title);
@@ -17,7 +17,7 @@ public class jobTests {
 	}
 
 	[Fact]
-	public void job02_daysPassTheReportShowsAndTheWelcomeFades() {
+	public void daysPassTheReportShowsAndTheWelcomeFades() {
 		worldCtrl w = play.begin();
 		Transform sun = GameObject.Find("sun").transform;
 		Vector3 dawn = sun.position;
@@ -33,7 +33,7 @@ public class jobTests {
 	}
 
 	[Fact]
-	public void job03_aHouseRisesOnTheGridAndSpawnsCitizens() {
+	public void aHouseRisesOnTheGridAndSpawnsCitizens() {
 		worldCtrl w = play.begin();
 		play.button("Build a house");
 		frameLoop.wait(25);
@@ -51,7 +51,7 @@ public class jobTests {
 	}
 
 	[Fact]
-	public void job04_aFarmIsPlacedAndItsWheatGrowsToTwenty() {
+	public void aFarmIsPlacedAndItsWheatGrowsToTwenty() {
 		worldCtrl w = play.begin();
 		play.build("Build a farm");
 		Assert.Equal((40, 30, 1), (w.res_wood, w.res_stone, w.totalFarms));
@@ -65,7 +65,7 @@ public class jobTests {
 	}
 
 	[Fact]
-	public void job05_citizensWanderEatPayAndStarve() {
+	public void citizensWanderEatPayAndStarve() {
 		worldCtrl w = play.begin();
 		play.build("Build a house");
 		play.days(2);
@@ -86,7 +86,7 @@ public class jobTests {
 	}
 
 	[Fact]
-	public void job06_citizensAreTrainedAsWorkersAndSoldiers() {
+	public void citizensAreTrainedAsWorkersAndSoldiers() {
 		worldCtrl w = play.begin();
 		play.button("Train worker");
 		Assert.Equal("We don't have enough citizens that can be trained!", play.status);
@@ -101,7 +101,7 @@ public class jobTests {
 	}
 
 	[Fact]
-	public void job07_workersCarryWoodToTheDoorForPay() {
+	public void workersCarryWoodToTheDoorForPay() {
 		worldCtrl w = play.begin();
 		play.build("Build a house");
 		play.days(1);
@@ -116,7 +116,7 @@ public class jobTests {
 	}
 
 	[Fact]
-	public void job08_workAngersThePeopleAndSoldiersCalmRioters() {
+	public void workAngersThePeopleAndSoldiersCalmRioters() {
 		worldCtrl w = play.begin();
 		play.build("Build a house");
 		play.days(2);
@@ -147,7 +147,7 @@ public class jobTests {
 	}
 
 	[Fact]
-	public void job09_theGrainPileGrowsWithFood() {
+	public void theGrainPileGrowsWithFood() {
 		worldCtrl w = play.begin();
 		Transform pile = GameObject.Find("grainPile").transform;
 		Assert.Equal(0.12f, pile.localScale.x, 3);
@@ -157,7 +157,7 @@ public class jobTests {
 	}
 
 	[Fact]
-	public void job10_whenEveryoneHasStarvedTheGameIsLostAndAKeyStartsAgain() {
+	public void whenEveryoneHasStarvedTheGameIsLostAndAKeyStartsAgain() {
 		worldCtrl w = play.begin();
 		play.build("Build a house");
 		play.days(2);
@@ -175,7 +175,7 @@ public class jobTests {
 	}
 
 	[Fact]
-	public void job11_enoughFoodWinsOnceSpacePlaysOnEscapeQuits() {
+	public void enoughFoodWinsOnceSpacePlaysOnEscapeQuits() {
 		worldCtrl w = play.begin();
 		w.res_food = 1000;
 		play.days(1);
